@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No behaviour defined.
+/// </summary>
+public class gemScript : MonoBehaviour
+{
+}
