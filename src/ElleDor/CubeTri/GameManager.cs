@@ -420,6 +420,7 @@ namespace ElleDor.CubeTri
         /// </summary>
         public void OnPlayFormClicked()
         {
+            OnPlayClicked();
         }
 
         /// <summary>
