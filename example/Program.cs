@@ -83,7 +83,7 @@ public static class Program
         return Status(game);
     }
 
-    public static string Status(GameManager game)
+    static string Status(GameManager game)
     {
         AudioSource music = Object.FindObjectOfType<SoundManager>().musicSource;
         string panels = string.Join(",", new[] { game.menuPanel, game.scorePanel, game.gameOverPanel }.Where(p => p.activeSelf).Select(p => p.name));
