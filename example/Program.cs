@@ -120,10 +120,14 @@ public static class Program
         foreach (GameObject tile in Engine.roots)
         {
             WallManager wall = tile.GetComponent<WallManager>();
+            if (wall == null)
+            {
+                continue;
+            }
             foreach (string name in new[] { "cubeGate", "sphereGate", "tetraGate" })
             {
                 Transform gate = tile.transform.FindChild(name);
-                if (wall != null && gate != null && gate.gameObject.activeSelf && !gate.GetComponent<Renderer>().material.color.Equals(game.checkGateColor))
+                if (gate != null && gate.gameObject.activeSelf && !gate.GetComponent<Renderer>().material.color.Equals(game.checkGateColor))
                 {
                     return game.getColorGame() ? wall.getColor().ToString() : wall.getForm().ToString();
                 }

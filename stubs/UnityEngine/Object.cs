@@ -119,9 +119,10 @@ namespace UnityEngine
         {
             for (Transform t = transform; t != null; t = t.parent)
             {
-                if (t.GetComponent<T>() != null)
+                T component = t.GetComponent<T>();
+                if (component != null)
                 {
-                    return t.GetComponent<T>();
+                    return component;
                 }
             }
             return null;
