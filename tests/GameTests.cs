@@ -76,28 +76,25 @@ public class GameTests
         Assert.True(Player.position.x < -1f);
         Assert.DoesNotContain(first, Engine.roots);
         Assert.InRange(Tiles().Count, 9, 10);
+
+        // a long run: each step stays as long as a generator tick, so the track ahead holds
+        for (int i = 0; i < 200; i++) Score.addScore();
+        Program.Command("wait 1");
+        Assert.True(Tiles().Count >= 9);
     }
 
-    [Fact]
-    public void Tap_CyclesTheColourInColourModeAndTheFormInFormMode()
+    [Theory]
+    [InlineData("play color", "red", "green", "blue", "red")]
+    [InlineData("play form", "cube", "sphere", "tetra", "cube")]
+    public void Tap_CyclesTheColourInColourModeAndTheFormInFormMode(string button, params string[] cycle)
     {
-        HashSet<bool> modes = new HashSet<bool>();
-        for (int run = 0; run < 20 && modes.Count < 2; run++)
+        Program.Command(button);
+        string status = Program.Command("wait 0.6");
+        foreach (string expected in cycle)
         {
-            Program.Command("play color");
-            string status = Program.Command("wait 0.6");
-            string[] cycle = game.colorMode ? new[] { "red", "green", "blue", "red" } : new[] { "cube", "sphere", "tetra", "cube" };
-            foreach (string expected in cycle)
-            {
-                Assert.Equal(expected, Field(status, "player"));
-                status = Program.Command("tap");
-            }
-            modes.Add(game.colorMode);
-            PlayToGameOverPanel();
-            Program.Command("replay");
-            Program.Command("wait 1");
+            Assert.Equal(expected, Field(status, "player"));
+            status = Program.Command("tap");
         }
-        Assert.Equal(2, modes.Count);
     }
 
     [Fact]
@@ -232,5 +229,7 @@ public class GameTests
         Score.addGems();
         Score.killGems();
         Assert.Equal(0, Score.getGemsCollected());
+        Score.addGems();
+        Assert.Equal(1, Score.getGemsCollected());
     }
 }

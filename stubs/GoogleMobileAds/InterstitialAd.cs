@@ -37,5 +37,10 @@ namespace GoogleMobileAds.Api
                 loaded = false;
             }
         }
+
+        public void Destroy()
+        {
+            loaded = false;
+        }
     }
 }

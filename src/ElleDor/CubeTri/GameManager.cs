@@ -177,6 +177,7 @@ namespace ElleDor.CubeTri
             // a ready ad.
             if (!interstitial.IsLoaded())
             {
+                interstitial.Destroy();
                 RequestInterstitial();
             }
 
@@ -412,6 +413,7 @@ namespace ElleDor.CubeTri
         /// </summary>
         public void OnPlayColorClicked()
         {
+            colorMode = true;
             OnPlayClicked();
         }
 
@@ -420,6 +422,7 @@ namespace ElleDor.CubeTri
         /// </summary>
         public void OnPlayFormClicked()
         {
+            colorMode = false;
             OnPlayClicked();
         }
 
@@ -428,8 +431,6 @@ namespace ElleDor.CubeTri
         /// </summary>
         public void OnPlayClicked()
         {
-            // Mode is picked at random on each Play, independent of which play button called this.
-            colorMode = UnityEngine.Random.value > 0.5f;
             mainCam.backgroundColor = BgColors[UnityEngine.Random.Range(0, BgColors.Length)];
             //first need generate a bit of tiles before start
             if (gameCanStart)
@@ -495,8 +496,8 @@ namespace ElleDor.CubeTri
                 // generator add one more.
                 wallTiles.RemoveAt(0);
 
-                // decreasing player speed forAI hardness
-                actualPlayerSpeed = playerSpeed - 0.01f * (scoreManager.getScore() / 5);
+                // decreasing player speed forAI hardness, down to one generator tick a step
+                actualPlayerSpeed = Math.Max(generatingTime, playerSpeed - 0.01f * (scoreManager.getScore() / 5));
 
                 playerMove();
             }

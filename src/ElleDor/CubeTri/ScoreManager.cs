@@ -67,8 +67,7 @@ namespace ElleDor.CubeTri
         /// </summary>
         public void killGems()
         {
-            // Clears only the stored value; the gems field keeps its count and is written back by
-            // the next addGems.
+            gems = 0;
             PlayerPrefs.SetInt("GemsCollected", 0);
         }
         
