@@ -47,7 +47,7 @@ namespace ElleDor.CubeTri
         /// </summary>
         private float offset = 1f;
         /// <summary>
-        /// Declared but not read by any code shown here.
+        /// Declared but not read anywhere.
         /// </summary>
         private int obstaclePosition = 0;
 
